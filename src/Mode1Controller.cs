@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Runs Mode 1: intro, 26 characters one every 2 seconds, then a gallery of frames.
