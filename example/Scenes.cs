@@ -58,7 +58,7 @@ public static class Scenes
         var promo = Obj("PromoList").AddComponent<NetworkConnector>();
         Set(promo, "server", Environment.GetEnvironmentVariable("PROMO_URL") ?? "http://127.0.0.1:8000/apps.txt");
         promo.contentContainer = Obj("content", promo.gameObject);
-        promo.appEntry = Prefab("appEntry", null);
+        promo.appEntry = Prefab("appEntry", false);
         promo.appEntry.AddComponent<Button>().onClick.AddListener(promo.appEntry.AddComponent<ItemClick>().OpenApp);
         Obj("icon", promo.appEntry).AddComponent<Image>();
     }
@@ -91,7 +91,7 @@ public static class Scenes
         Set(game, "finish", Box3D(Obj("Finish", y: 10, sprite: "Finish"), 12, 2, 20).gameObject);
         Set(game, "help", Obj("help", sprite: "help"));
 
-        game.frame = Prefab("frame", null);
+        game.frame = Prefab("frame", false);
         game.frame.AddComponent<Image>();
         game.frame.AddComponent<AudioSource>();
         game.frame.AddComponent<Animator>();
@@ -110,7 +110,7 @@ public static class Scenes
         Set(game, "deses", new[] { new Vector3(-1, 2, 0), new Vector3(1, 2, 0) });
         game.castle = Obj("castle", x: 5, y: 2, z: 4, sprite: "castle");
         Set(game, "cloudBG", CloudLayer(Obj("cloudBG", Obj("clouds", z: 3))));
-        Set(game, "cloudBGPrefab", CloudLayer(Prefab("cloudBGPrefab", null)));
+        Set(game, "cloudBGPrefab", CloudLayer(Prefab("cloudBGPrefab", false)));
         Set(game, "Direction", new Vector3(1, 1, 0));
 
         var catcher = Obj("catcher", y: -2.5f, sprite: "catcher");
@@ -164,7 +164,7 @@ public static class Scenes
         return g;
     }
 
-    static GameObject Prefab(string name, string sprite = "") => Host.Prefab(Obj(name, sprite: sprite == "" ? name : sprite));
+    static GameObject Prefab(string name, bool withSprite = true) => Host.Prefab(Obj(name, sprite: withSprite ? name : null));
 
     /// <summary>One placeholder sprite a letter, named prefix plus the letter.</summary>
     static Sprite[] Art(string prefix) => letters.Select(l => new Sprite { name = prefix + l }).ToArray();
