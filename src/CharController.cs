@@ -76,7 +76,7 @@ public class CharController : MonoBehaviour {
         } while (currentTime <= time);
         // Resets the rotation before the sound plays. The object lingers 0.6 s so the clip is
         // heard.
-        transform.rotation = new Quaternion(0, 0, 0, 0);
+        transform.rotation = Quaternion.identity;
         audio.Play();
         Destroy(gameObject, .6f);
     }

@@ -66,8 +66,8 @@ public class Menu : MonoBehaviour
         {
             Ray r = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit2D hit = Physics2D.Raycast(r.origin, r.direction, Mathf.Infinity);
-            // If the ray hits nothing, hit.collider is null and this line throws.
-            string go = hit.collider.name;
+            // If the ray hits nothing, no button matches and the press is still recorded below.
+            string go = hit.collider != null ? hit.collider.name : null;
             // Buttons are matched by the collider's GameObject name, so renaming one in the scene
             // breaks its handler.
             if (go == "name" || go == "btnPlay")
@@ -133,7 +133,7 @@ public class Menu : MonoBehaviour
         while (true)
         {
             // A cloud spawns every 8 seconds for as long as the menu exists.
-            Instantiate(cloud[UnityEngine.Random.Range(0, cloud.Length)], cloudPoint.position, new Quaternion(0, 0, 0, 0));
+            Instantiate(cloud[UnityEngine.Random.Range(0, cloud.Length)], cloudPoint.position, Quaternion.identity);
             yield return new WaitForSeconds(8);
         }
     }
