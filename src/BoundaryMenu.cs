@@ -12,7 +12,7 @@ public class BoundaryMenu : MonoBehaviour
     {
         if (col.name.Equals("BG1") || col.name.Equals("BG2"))
         {
-            float deltaX = col.GetComponent<Collider2D>().GetComponent<BoxCollider2D>().size.x * 2;
+            float deltaX = col.GetComponent<BoxCollider2D>().size.x * 2;
             Vector3 tmp = col.transform.localPosition;
             tmp.x += deltaX;
             col.transform.localPosition = tmp;

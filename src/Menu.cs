@@ -67,23 +67,23 @@ public class Menu : MonoBehaviour
             Ray r = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit2D hit = Physics2D.Raycast(r.origin, r.direction, Mathf.Infinity);
             // If the ray hits nothing, no button matches and the press is still recorded below.
-            string go = hit.collider != null ? hit.collider.name : null;
+            string hitName = hit.collider != null ? hit.collider.name : null;
             // Buttons are matched by the collider's GameObject name, so renaming one in the scene
             // breaks its handler.
-            if (go == "name" || go == "btnPlay")
+            if (hitName == "name" || hitName == "btnPlay")
             {
                 Application.LoadLevel("UISubMenu");
             }
-            else if (go == "btnMoreGame")
+            else if (hitName == "btnMoreGame")
             {
 
                 Application.OpenURL("market://search?q=pub:Sample+Studio");
             }
-            else if (go == "btnRate")
+            else if (hitName == "btnRate")
             {
                 Application.OpenURL("market://details?id=" + androidPackage);
             }
-            else if (go == "btnExit")
+            else if (hitName == "btnExit")
             {
                 if (GameObject.Find("AdsFull") != null)
                 {
@@ -95,16 +95,16 @@ public class Menu : MonoBehaviour
 
             // A swipe is only measured from a press, and the start position is recorded on every
             // press.
-            startPos = (Vector2)Input.mousePosition;
+            startPos = Input.mousePosition;
         }
 
 
         if (Input.GetMouseButtonUp(0))
         {
-            float swipeDistVertical = (new Vector3(Input.mousePosition.x, 0, 0) - new Vector3(startPos.x, 0, 0)).magnitude;
+            float swipeDistHorizontal = (new Vector3(Input.mousePosition.x, 0, 0) - new Vector3(startPos.x, 0, 0)).magnitude;
             // Only horizontal distance counts. The swipe must begin in the right half of the
             // screen and travel further than minSwipeDistX.
-            if (swipeDistVertical > minSwipeDistX && startPos.x > Screen.width / 2)
+            if (swipeDistHorizontal > minSwipeDistX && startPos.x > Screen.width / 2)
             {
                 trainRun = true;
                 transform.Find("Train").transform.Find("Train").gameObject.GetComponent<Animator>().enabled = true;
