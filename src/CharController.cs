@@ -49,10 +49,10 @@ public class CharController : MonoBehaviour {
     {
         StopAllCoroutines();
         transform.Find("Cloud").gameObject.SetActive(false);
-        StartCoroutine(hm());
+        StartCoroutine(hitMonkeyMove());
     }
 
-    private IEnumerator hm()
+    private IEnumerator hitMonkeyMove()
     {
         Vector3 bending = Vector3.up;
         Vector3 pos = transform.position;
@@ -69,7 +69,7 @@ public class CharController : MonoBehaviour {
             currentPos.y += bending.y * Mathf.Sin(Mathf.Clamp01(currentTime / time) * Mathf.PI);
             currentPos.z += bending.z * Mathf.Sin(Mathf.Clamp01(currentTime / time) * Mathf.PI);
             transform.position = currentPos;
-            transform.localScale = Vector3.Lerp(sca, new Vector3(1.5f, 1.5f, 1f), currentTime / time);
+            transform.localScale = Vector3.Lerp(sca, maxScale, currentTime / time);
             currentTime += Time.deltaTime;
             yield return null;
 

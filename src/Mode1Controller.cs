@@ -43,7 +43,7 @@ public class Mode1Controller : MonoBehaviour
     {
         charIndexes = new List<int>();
         // Matches the 3-second startTime intro before the Start banner appears.
-        Invoke("init", 3f);
+        Invoke("init", startTime);
         StartCoroutine(spawnSpark());
         StartCoroutine(castleBigger());
         biggerCloud();
@@ -312,18 +312,18 @@ public class Mode1Controller : MonoBehaviour
         float z = .1f;
         // Each new layer is pushed 0.1 further in z so later layers sort behind earlier ones.
         yield return new WaitForSeconds(2.5f);
-        lalala(z);
+        spawnCloudLayer(z);
         z += .1f;
         // Layers stop spawning 70 seconds after the level loads.
         while (Time.timeSinceLevelLoad < 70)
         {
             yield return new WaitForSeconds(UnityEngine.Random.Range(2.8f, 3.5f));
-            lalala(z);
+            spawnCloudLayer(z);
             z += .1f;
         }
     }
 
-    private void lalala(float z)
+    private void spawnCloudLayer(float z)
     {
         GameObject obj = Instantiate(cloudBGPrefab) as GameObject;
         obj.transform.parent = cloudBG.transform.parent;
