@@ -41,10 +41,9 @@ public class Mode2Controller : MonoBehaviour
 	{
 		int i = 0;
 		TextAsset textAsset = (TextAsset) Resources.Load("ABCSong", typeof(TextAsset));
-		TextAsset ABCSong = textAsset;
 
-		doc.LoadXml(ABCSong.text);
-		float tempo = float.Parse(doc.SelectSingleNode("//music/game/tempo").InnerText.ToString());
+		doc.LoadXml(textAsset.text);
+		float tempo = float.Parse(doc.SelectSingleNode("//music/game/tempo").InnerText);
 		// Seconds per beat; at tempo 120 this is 0.5.
 		float speedRatio = 60 / tempo;
 		XmlNodeList notes = doc.SelectNodes ("//music/game/pos");
@@ -65,7 +64,7 @@ public class Mode2Controller : MonoBehaviour
 				// Only the first 26 counted notes touch letters; NodeAnim relies on SpawnNode
 				// having parented child i on the first pass.
 				if(charIndex < 26) {
-					if(s==0) {
+					if(pass==0) {
 						SpawnNode();
 					} else {
 						NodeAnim(charIndex);
@@ -80,7 +79,7 @@ public class Mode2Controller : MonoBehaviour
 						Destroy(nodee, 4f);
 					}
 					// On the second pass the song stops here instead of looping again.
-					if(s==1&&i==45)break;
+					if(pass==1&&i==45)break;
 
 				}
 
@@ -89,7 +88,7 @@ public class Mode2Controller : MonoBehaviour
 				// increments) and switches to the animation pass.
 				if(i==46) {
 					charIndex = 0;
-					s = 1;
+					pass = 1;
 					j = 7;
 					i= 0;
 				}
@@ -110,7 +109,7 @@ public class Mode2Controller : MonoBehaviour
 		return waitTime;
 	}
 
-	int s = 0;
+	int pass = 0;
 	void SpawnNode()
 	{
 		GameObject instant = (GameObject) Instantiate(node);
