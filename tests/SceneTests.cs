@@ -6,8 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Each job driven through the example's scenes with the commands that a user types.</summary>
-public class JobTests
+/// <summary>Each scene of the example driven with the commands that a user types.</summary>
+public class SceneTests
 {
     const float screenWidth = 50f / 3;
 
